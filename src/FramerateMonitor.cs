@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class FramerateMonitor : UserReportingMonitor
+{
+    public float MaximumDurationInSeconds;
+    public float MinimumFramerate;
+
+
+    private float duration;
+
+    public FramerateMonitor()
+    {
+        this.MaximumDurationInSeconds = 10f;
+        this.MinimumFramerate = 15f;
+    }
+
+    private void Update()
+    {
+        float deltaTime = Time.deltaTime;
+        float num = 1f / deltaTime;
+        // Any single frame at or above the minimum resets the accumulated slow time.
+        if (num < this.MinimumFramerate)
+        {
+            this.duration += deltaTime;
+        }
+        else
+        {
+            this.duration = 0f;
+        }
+        // With defaults, fires after over 10 continuous seconds below 15 fps, then restarts
+        // counting.
+        if (this.duration > this.MaximumDurationInSeconds)
+        {
+            this.duration = 0f;
+            this.Trigger();
+        }
+    }
+}
