@@ -57,6 +57,7 @@ public class Inventory : MonoBehaviour
 
     // Logged after either branch, with the asset name as item_name.
     FirebaseAnalytics.LogEvent("ItemAdd", "item_name", item.name);
+    PlacePickUpDisplay(pickPointPosition, pickPointRotation);
   }
 
   private void AddToInventory(ShardItem item, Vector3 pickPointPosition, Quaternion pickPointRotation)

@@ -49,7 +49,7 @@ public class RoomMenuProxy : MonoBehaviour
     
     public void OnZoom(float zoomValue)
     {
-
+        RoomViewManager.Instance.Zoom(zoomValue);
     }
 
     public void OpenHelp()

@@ -22,7 +22,7 @@ public class TapSequencer : MonoBehaviour, ITapable
     {
       foreach (var item in reactableArray)
       {
-        maxTapIndex = Mathf.Max(maxTapIndex, item.GetMaxTapIndex()) + 1;
+        maxTapIndex = Mathf.Max(maxTapIndex, item.GetMaxTapIndex() + 1);
       }
     }
     else

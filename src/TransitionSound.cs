@@ -5,7 +5,7 @@ public class TransitionSound : MonoBehaviour
 {
     IStatefulOld stateful;
 
-    List<SoundTransition> transitions;
+    [SerializeField] List<SoundTransition> transitions = new List<SoundTransition>();
 
     void Start()
     {
@@ -17,6 +17,8 @@ public class TransitionSound : MonoBehaviour
 
     private void OnStateChange(IStatefulOld stateObj, StateNames fromState, StateNames toState)
     {
-
+        var transition = transitions.Find(t => t.fromState == fromState && t.toState == toState);
+        if (transition != null)
+            SoundManager.Instance.PlaySound(transition.sound);
     }
 }

@@ -30,8 +30,9 @@ namespace Calsaza
         {
             Debug.Log($"Transitioning: {this.From} -> {this.ToState}, condition: {this.EvalCondition}  ");
             var actions = this.EvalCondition ? this.actionsTrue : this.actionsFalse;
-            // Using the item must come after the list is chosen, because the condition is likely
-            // to read false once the current item is consumed.
+            var duration = this.Duration;
+            // Using the item must come after the list and duration are chosen, because the
+            // condition is likely to read false once the current item is consumed.
             if (this.EvalCondition)
             {
                 Inventory.Instance.UseCurrentItem(true);
@@ -39,9 +40,7 @@ namespace Calsaza
 
             foreach (var action in actions)
             {
-                // Duration re-evaluates the condition, so after the item is used it can give
-                // durationIfFalse even on the true branch.
-                action.DoAction(Duration);
+                action.DoAction(duration);
             }
         }
     }

@@ -1,0 +1,5 @@
+public enum Sound
+{
+    None,
+    Tap
+}

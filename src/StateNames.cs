@@ -1,0 +1,5 @@
+public enum StateNames
+{
+    Start,
+    Rotatated
+}

@@ -1,0 +1,68 @@
+// Stand-in for the Unity engine (UnityEngine): time, input and screen as the scripts read them.
+// EngineHost sets what they report.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float deltaTime { get; internal set; }
+        public static float time { get; internal set; }
+        public static int frameCount { get; internal set; }
+    }
+
+    public enum TouchPhase
+    {
+        Began,
+        Moved,
+        Stationary,
+        Ended,
+        Canceled
+    }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public static class Input
+    {
+        internal static Touch[] currentTouches = new Touch[0];
+        internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+        internal static readonly Dictionary<int, int> mouseDownFrames = new Dictionary<int, int>();
+
+        public static int touchCount => currentTouches.Length;
+        public static Touch[] touches => (Touch[])currentTouches.Clone();
+        public static Vector3 mousePosition { get; internal set; }
+
+        public static Touch GetTouch(int index)
+        {
+            return currentTouches[index];
+        }
+
+        public static bool GetKey(KeyCode key)
+        {
+            return keys.Contains(key);
+        }
+
+        public static bool GetMouseButton(int button)
+        {
+            return mouseDownFrames.ContainsKey(button);
+        }
+
+        public static bool GetMouseButtonDown(int button)
+        {
+            return mouseDownFrames.TryGetValue(button, out int frame) && frame == Time.frameCount;
+        }
+    }
+
+    public static class Screen
+    {
+        public static int width => 1280;
+        public static int height => 720;
+        public static float dpi => 160f;
+    }
+}
