@@ -1,0 +1,137 @@
+using System.Linq;
+using Calsaza;
+using I2.Loc;
+using UnityEngine;
+using UnityEngine.Playables;
+using UnityEngine.SceneManagement;
+using Xunit;
+using static Calsaza.State;
+using static Stage;
+using static UnityEngine.EngineHost;
+
+public class ActionTests
+{
+    static string Scene => SceneManager.GetActiveScene().name;
+
+    [Fact]
+    public void Job10_TextItemTimelineSoundAndTapActions()
+    {
+        Build();
+        var director = new GameObject("Director").AddComponent<PlayableDirector>();
+        var timeline = ScriptableObject.CreateInstance<PlayableAsset>();
+        var lamp = Stateful("Lamp", 3);
+        var box = Stateful("Box", 0, Sim(Off, On, 2f, new TextShowAction { LocaliseStr = "DoorIsClosed" },
+            new GiveItemAction { Item = Key, pickUpPoint = Room1.transform }, new TimelineAction { target = director, playableAsset = timeline },
+            new PlaySoundAction { sound = Sound.Tap }, new TapAction { targets = new IStateful[] { lamp } }));
+        Tap(box);
+        Assert.Equal(ScriptLocalization.DoorIsClosed, Message.text);
+        Assert.Equal(new[] { timeline }, director.Played);
+        Assert.Single(Audio.PlayedOneShots);
+        Assert.Equal(On, lamp.CurrentState);
+        Inventory.Instance.SelectItem(0);
+        Assert.Same(Key, Inventory.Instance.CurrentItem);
+        Run(1.9f);
+        Assert.True(Panel.activeSelf);
+        Run(0.2f);
+        Assert.False(Panel.activeSelf);
+    }
+
+    [Fact]
+    public void Job10_ForceExplosionAndShakeActions()
+    {
+        Build();
+        var pile = new GameObject("Pile").transform;
+        var bodies = new[] { "Piece", "Piece", "Body" }.Select(n => new GameObject(n).AddComponent<Rigidbody>()).ToArray();
+        foreach (var r in bodies)
+            (r.isKinematic, r.transform.parent) = (true, r.name == "Body" ? null : pile);
+        var shaken = new GameObject("Shaken").transform;
+        var box = Stateful("Box", 0, Sim(Off, On, 1f, new AddForceAction { target = bodies[2], force = new Vector3(0, 150, 0) },
+            new ExplosionAction { target = pile, minForce = new Vector3(0, 50, 0), maxForce = new Vector3(0, 100, 0) },
+            new ShakeAction { target = shaken }));
+        Frame();
+        box.Transition();
+        Assert.True(Enumerable.Range(0, 30).Max(i => { Frame(); return shaken.position.magnitude; }) > 0.1f);
+        Run(0.6f);
+        Assert.Equal(Vector3.zero, shaken.position);
+        Assert.Equal(3f, bodies[2].velocity.y, 4);
+        Assert.All(bodies.Take(2), r => Assert.InRange(r.velocity.y, 1, 2));
+    }
+
+    [Fact]
+    public void Job10_RoomTransitionLightAndLevelFinishActions()
+    {
+        Build();
+        AddScene("EndOfDemoScene", () => { });
+        (Room2.customLightOffState, Room2.stateOffLight) = (true, Color.blue);
+        var box = Stateful("Box", 0, Sim(Off, On, 1f, new RoomTransitionAction { toRoom = Room2 }, new RoomLight { target = Room2 }),
+            Sim(On, Off, 0f, new LevelFinish()));
+        Frame();
+        box.Transition();
+        Assert.True(Room2.gameObject.activeSelf);
+        Assert.Equal(Color.blue, RenderSettings.ambientLight);
+        Run(0.6f);
+        Assert.Equal(new Vector3(20, 0, -10), Holder.position);
+        box.Transition();
+        Frame();
+        Assert.Equal("EndOfDemoScene", Scene);
+    }
+
+    [Fact]
+    public void Job15_MessageShowsLocalizedTermForItsTime()
+    {
+        Build();
+        RoomMenuProxy.Instance.SetText("Nope", 1f);
+        Assert.Equal("Nope!", Message.text);
+        Run(0.5f);
+        RoomMenuProxy.Instance.SetText("DoorIsClosed", 1f);
+        Run(0.7f);
+        Assert.True(Panel.activeSelf);
+        Assert.Equal(ScriptLocalization.DoorIsClosed, Message.text);
+        Assert.Equal("The door is closed.", ScriptLocalization.DoorIsClosed);
+        Run(0.4f);
+        Assert.False(Panel.activeSelf);
+    }
+
+    [Fact]
+    public void Job16_SoundManagerPlaysClipOfSound()
+    {
+        Build();
+        SoundManager.Instance.PlaySound(Sound.None);
+        SoundManager.Instance.PlaySound(Sound.Tap, 0.5f);
+        Assert.Equal(new[] { (Clip, 0.5f) }, Audio.PlayedOneShots);
+    }
+
+    [Fact]
+    public void Job17_SceneFlowLoadsScenesInBuildOrder()
+    {
+        Build(() => new GameObject("Restart").AddComponent<RestartGame>());
+        AddScene("Next", () =>
+        {
+            var loader = new GameObject("Loader").AddComponent<LevelLoader>();
+            SetField(loader, "delay", 1f);
+            SetField(loader, "sceneIndex", 2);
+        });
+        EndOfDemoButtons buttons = null;
+        AddScene("End", () => buttons = new GameObject("Buttons").AddComponent<EndOfDemoButtons>());
+        RoomMenuProxy.Instance.GotoPlayStore();
+        var oldRoom = Room1;
+        SetKey(KeyCode.Escape, true);
+        Frame();
+        SetKey(KeyCode.Escape, false);
+        Frame();
+        Assert.True(oldRoom == null);
+        Tap(Thing("Exit", 0).AddComponent<NextSceneOnTap>());
+        Run(0.9f);
+        Assert.Equal("Next", Scene);
+        Run(0.2f);
+        Assert.Equal("End", Scene);
+        buttons.Feedback();
+        Assert.Equal(2, Application.OpenedUrls.Count);
+        buttons.PlayAgain();
+        Frame();
+        Assert.Equal("Next", Scene);
+        new GameObject("Restart").AddComponent<RestartGame>().Restart();
+        Frame();
+        Assert.Equal("RoomScene", Scene);
+    }
+}
