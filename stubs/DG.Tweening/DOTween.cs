@@ -11,10 +11,10 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, OutSine, InOutSine, InQuad, OutQuad, OutExpo }
+    public enum Ease { Unset, Linear, OutSine, OutQuad, OutExpo }
 
-    // Fast: each Euler angle turns the shortest way; FastBeyond360: the full difference.
-    public enum RotateMode { Fast, FastBeyond360 }
+    // Fast: each Euler angle turns the shortest way.
+    public enum RotateMode { Fast }
 
     public abstract class Tween
     {
@@ -322,10 +322,10 @@ namespace DG.Tweening
         public static Tweener DOLocalMoveZ(this Transform t, float end, float duration) => LocalMoveAxis(t, 2, end, duration);
 
         public static Tweener DORotate(this Transform t, Vector3 end, float duration, RotateMode mode = RotateMode.Fast) =>
-            Rotate(t, false, end, duration, mode);
+            Rotate(t, false, end, duration);
 
         public static Tweener DOLocalRotate(this Transform t, Vector3 end, float duration, RotateMode mode = RotateMode.Fast) =>
-            Rotate(t, true, end, duration, mode);
+            Rotate(t, true, end, duration);
 
         // Swings about the start rotation (vibrato full swings, the back swings scaled by
         // elasticity), dying out, and ends exactly at the start.
@@ -409,19 +409,17 @@ namespace DG.Tweening
             });
         }
 
-        // Tweens the Euler angles from the start to the end; the end is set as Quaternion.Euler(end).
-        private static Tweener Rotate(Transform t, bool local, Vector3 end, float duration, RotateMode mode)
+        // Tweens the Euler angles from the start to the end the shortest way (RotateMode.Fast); the end is
+        // set as Quaternion.Euler(end).
+        private static Tweener Rotate(Transform t, bool local, Vector3 end, float duration)
         {
             Vector3 from = Vector3.zero, delta = Vector3.zero;
             return new Tweener(t, duration,
                 () =>
                 {
                     from = local ? t.localEulerAngles : t.eulerAngles;
-                    delta = end - from;
-                    if (mode == RotateMode.Fast)
-                    {
-                        delta = new Vector3(TweenMath.Shortest(delta.x), TweenMath.Shortest(delta.y), TweenMath.Shortest(delta.z));
-                    }
+                    Vector3 d = end - from;
+                    delta = new Vector3(TweenMath.Shortest(d.x), TweenMath.Shortest(d.y), TweenMath.Shortest(d.z));
                 },
                 p =>
                 {
@@ -444,8 +442,6 @@ namespace DG.Tweening
         {
             Ease.Linear => p,
             Ease.OutSine => MathF.Sin(p * MathF.PI / 2f),
-            Ease.InOutSine => (1f - MathF.Cos(p * MathF.PI)) / 2f,
-            Ease.InQuad => p * p,
             Ease.OutExpo => 1f - MathF.Pow(2f, -10f * p),
             _ => p * (2f - p)
         };

@@ -330,14 +330,6 @@ namespace UnityEngine
                 routine.done = true;
         }
 
-        public void StopAllCoroutines()
-        {
-            foreach (var c in World.coroutines)
-            {
-                if (c.owner == this)
-                    c.done = true;
-            }
-        }
     }
 
     /// <summary>Copies a GameObject with its children and its components' fields (Instantiate).</summary>

@@ -119,21 +119,20 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic { get; set; }
-        public float mass { get; set; } = 1f;
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
 
-        /// <summary>A push over one physics step of 0.02 s, as Unity's default force mode gives.</summary>
+        /// <summary>A push over one physics step of 0.02 s on a body of mass 1, as Unity's default force mode gives.</summary>
         public void AddForce(Vector3 force)
         {
             if (!isKinematic)
-                velocity += force * (0.02f / mass);
+                velocity += force * 0.02f;
         }
 
         public void AddTorque(Vector3 torque)
         {
             if (!isKinematic)
-                angularVelocity += torque * (0.02f / mass);
+                angularVelocity += torque * 0.02f;
         }
 
         internal void Step(float deltaTime)

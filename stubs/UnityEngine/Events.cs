@@ -17,7 +17,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction> calls = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.RemoveAll(c => c == call);
         public void RemoveAllListeners() => calls.Clear();
 
         public void Invoke()
@@ -35,7 +34,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.RemoveAll(c => c == call);
         public void RemoveAllListeners() => calls.Clear();
 
         public void Invoke(T0 arg0)
@@ -53,7 +51,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction<T0, T1>> calls = new List<UnityAction<T0, T1>>();
 
         public void AddListener(UnityAction<T0, T1> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0, T1> call) => calls.RemoveAll(c => c == call);
         public void RemoveAllListeners() => calls.Clear();
 
         public void Invoke(T0 arg0, T1 arg1)
@@ -71,7 +68,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction<T0, T1, T2>> calls = new List<UnityAction<T0, T1, T2>>();
 
         public void AddListener(UnityAction<T0, T1, T2> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0, T1, T2> call) => calls.RemoveAll(c => c == call);
         public void RemoveAllListeners() => calls.Clear();
 
         public void Invoke(T0 arg0, T1 arg1, T2 arg2)
