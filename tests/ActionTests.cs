@@ -6,7 +6,8 @@ using UnityEngine.Playables;
 using UnityEngine.SceneManagement;
 using Xunit;
 using static Calsaza.State;
-using static Stage;
+using static Helpers;
+using static RoomFixture;
 using static UnityEngine.EngineHost;
 
 public class ActionTests
@@ -17,23 +18,24 @@ public class ActionTests
     public void Job10_TextItemTimelineSoundAndTapActions()
     {
         Build();
+        var key = Item("Key");
         var director = new GameObject("Director").AddComponent<PlayableDirector>();
         var timeline = ScriptableObject.CreateInstance<PlayableAsset>();
         var lamp = Stateful("Lamp", 3);
         var box = Stateful("Box", 0, Sim(Off, On, 2f, new TextShowAction { LocaliseStr = "DoorIsClosed" },
-            new GiveItemAction { Item = Key, pickUpPoint = Room1.transform }, new TimelineAction { target = director, playableAsset = timeline },
+            new GiveItemAction { Item = key, pickUpPoint = F.R1.transform }, new TimelineAction { target = director, playableAsset = timeline },
             new PlaySoundAction { sound = Sound.Tap }, new TapAction { targets = new IStateful[] { lamp } }));
-        Tap(box);
-        Assert.Equal(ScriptLocalization.DoorIsClosed, Message.text);
+        TapOn(box);
+        Assert.Equal(ScriptLocalization.DoorIsClosed, F.Message.text);
         Assert.Equal(new[] { timeline }, director.Played);
-        Assert.Single(Audio.PlayedOneShots);
+        Assert.Single(F.Audio.PlayedOneShots);
         Assert.Equal(On, lamp.CurrentState);
         Inventory.Instance.SelectItem(0);
-        Assert.Same(Key, Inventory.Instance.CurrentItem);
+        Assert.Same(key, Inventory.Instance.CurrentItem);
         Run(1.9f);
-        Assert.True(Panel.activeSelf);
+        Assert.True(F.Panel.activeSelf);
         Run(0.2f);
-        Assert.False(Panel.activeSelf);
+        Assert.False(F.Panel.activeSelf);
     }
 
     [Fact]
@@ -60,17 +62,17 @@ public class ActionTests
     [Fact]
     public void Job10_RoomTransitionLightAndLevelFinishActions()
     {
-        Build();
+        Build(() => F.Holder.position = new Vector3(0, 0, -10));
         AddScene("EndOfDemoScene", () => { });
-        (Room2.customLightOffState, Room2.stateOffLight) = (true, Color.blue);
-        var box = Stateful("Box", 0, Sim(Off, On, 1f, new RoomTransitionAction { toRoom = Room2 }, new RoomLight { target = Room2 }),
+        (F.R2.customLightOnState, F.R2.customLightOffState, F.R2.stateOffLight) = (false, true, Color.blue);
+        var box = Stateful("Box", 0, Sim(Off, On, 1f, new RoomTransitionAction { toRoom = F.R2 }, new RoomLight { target = F.R2 }),
             Sim(On, Off, 0f, new LevelFinish()));
         Frame();
         box.Transition();
-        Assert.True(Room2.gameObject.activeSelf);
+        Assert.True(F.R2.gameObject.activeSelf);
         Assert.Equal(Color.blue, RenderSettings.ambientLight);
         Run(0.6f);
-        Assert.Equal(new Vector3(20, 0, -10), Holder.position);
+        Assert.Equal(new Vector3(20, 0, -10), F.Holder.position);
         box.Transition();
         Frame();
         Assert.Equal("EndOfDemoScene", Scene);
@@ -81,15 +83,15 @@ public class ActionTests
     {
         Build();
         RoomMenuProxy.Instance.SetText("Nope", 1f);
-        Assert.Equal("Nope!", Message.text);
+        Assert.Equal("Nope!", F.Message.text);
         Run(0.5f);
         RoomMenuProxy.Instance.SetText("DoorIsClosed", 1f);
         Run(0.7f);
-        Assert.True(Panel.activeSelf);
-        Assert.Equal(ScriptLocalization.DoorIsClosed, Message.text);
+        Assert.True(F.Panel.activeSelf);
+        Assert.Equal(ScriptLocalization.DoorIsClosed, F.Message.text);
         Assert.Equal("The door is closed.", ScriptLocalization.DoorIsClosed);
         Run(0.4f);
-        Assert.False(Panel.activeSelf);
+        Assert.False(F.Panel.activeSelf);
     }
 
     [Fact]
@@ -98,7 +100,7 @@ public class ActionTests
         Build();
         SoundManager.Instance.PlaySound(Sound.None);
         SoundManager.Instance.PlaySound(Sound.Tap, 0.5f);
-        Assert.Equal(new[] { (Clip, 0.5f) }, Audio.PlayedOneShots);
+        Assert.Equal(new[] { (F.Clip, 0.5f) }, F.Audio.PlayedOneShots);
     }
 
     [Fact]
@@ -114,13 +116,13 @@ public class ActionTests
         EndOfDemoButtons buttons = null;
         AddScene("End", () => buttons = new GameObject("Buttons").AddComponent<EndOfDemoButtons>());
         RoomMenuProxy.Instance.GotoPlayStore();
-        var oldRoom = Room1;
+        var oldRoom = F.R1;
         SetKey(KeyCode.Escape, true);
         Frame();
         SetKey(KeyCode.Escape, false);
         Frame();
         Assert.True(oldRoom == null);
-        Tap(Thing("Exit", 0).AddComponent<NextSceneOnTap>());
+        TapOn(Thing("Exit", 0).AddComponent<NextSceneOnTap>());
         Run(0.9f);
         Assert.Equal("Next", Scene);
         Run(0.2f);

@@ -5,7 +5,8 @@ using Unity.Cloud.UserReporting.Plugin;
 using UnityEngine;
 using UnityEngine.Playables;
 using Xunit;
-using static Stage;
+using static Helpers;
+using static RoomFixture;
 using static UnityEngine.EngineHost;
 
 public class PartsTests
@@ -26,19 +27,19 @@ public class PartsTests
         (fade.tapIndex, fade.transpMaterial) = (1, new Material());
         chest.AddComponent<ReactPickUp>().itemObject = coin;
         var travel = chest.AddComponent<ReactSwitchRoom>();
-        (travel.tapIndex, travel.roomTransition) = (2, Door);
-        Tap(chest.transform);
+        (travel.tapIndex, travel.roomTransition) = (2, F.Door);
+        TapOn(chest.transform);
         Run(0.3f);
         Assert.Equal(Vector3.up, lid.localPosition);
         Assert.False(coin.activeSelf);
-        Tap(chest.transform);
+        TapOn(chest.transform);
         Run(0.3f);
         Assert.Equal(Vector3.zero, lid.localPosition);
         Assert.True(gem.activeSelf);
         Assert.Same(fade.transpMaterial, chest.GetComponent<MeshRenderer>().materials[0]);
         Assert.True(fade.transpMaterial.color.a < 1f);
-        Tap(chest.transform);
-        Assert.True(Room2.gameObject.activeSelf);
+        TapOn(chest.transform);
+        Assert.True(F.R2.gameObject.activeSelf);
     }
 
     [Fact]
@@ -56,8 +57,8 @@ public class PartsTests
         }
         for (int i = 0; i < 3; i++)
         {
-            Tap(circling);
-            Tap(counting);
+            TapOn(circling);
+            TapOn(counting);
         }
         Assert.Equal(new[] { false, false, true }, Array.ConvertAll(shown, s => s.activeSelf));
     }
@@ -117,17 +118,17 @@ public class PartsTests
         radio.gameObject.AddComponent<TapablePlay>();
         var drawer = Thing("Drawer", 3).AddComponent<MoveOnTap>();
         (drawer.moveObject, drawer.moveVector, drawer.duration) = (new GameObject("Front").transform, Vector3.up, 0.2f);
-        Tap(lid);
-        Tap(lid);
+        TapOn(lid);
+        TapOn(lid);
         Run(0.5f);
-        Tap(lid);
+        TapOn(lid);
         Assert.Equal(clips, lidTimeline.Played);
-        Tap(radio);
+        TapOn(radio);
         Assert.Equal(new[] { clips[0] }, radio.Played);
-        Tap(drawer);
+        TapOn(drawer);
         Run(0.3f);
         Assert.Equal(Vector3.up, drawer.moveObject.localPosition);
-        Tap(drawer);
+        TapOn(drawer);
         Run(0.3f);
         Assert.Equal(Vector3.zero, drawer.moveObject.localPosition);
     }
@@ -136,10 +137,10 @@ public class PartsTests
     public void Job21_RoomLightsUseCustomOrDefaultColours()
     {
         Build();
-        Room1.SetLightOffState();
+        F.R1.SetLightOffState();
         Assert.Equal(Color.gray, RenderSettings.ambientLight);
-        (Room1.customLightOnState, Room1.stateOnLight) = (true, Color.red);
-        Room1.SetLightOnState();
+        (F.R1.customLightOnState, F.R1.stateOnLight) = (true, Color.red);
+        F.R1.SetLightOnState();
         Assert.Equal(Color.red, RenderSettings.ambientLight);
     }
 

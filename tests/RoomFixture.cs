@@ -8,7 +8,9 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// The room scene as the scene files would build it: two rooms, camera holder, view manager, inventory, menu.
+// The room scene as the scene files would build it: two rooms, camera holder, view manager, inventory, sound, menu.
+// nav adds a RoomNavigator (CameraMove, Door) and puts the message panel in RoomScene instead of a MenuScene;
+// view: false leaves out the view manager, so the navigator alone runs InitAwake/InitStart.
 public class RoomFixture
 {
     public static readonly Vector2 Center = new Vector2(640, 360);
@@ -30,8 +32,13 @@ public class RoomFixture
     public TextMeshProUGUI Shards;
     public CloseupView View;
     public GameObject OnObj, OffObj;
+    public RoomNavigationData Door;
+    public AudioSource Audio;
+    public AudioClip Clip;
+    public TextMeshProUGUI Message => Menu.messageText;
+    public GameObject Panel => Message.transform.parent.gameObject;
 
-    public RoomFixture(Action<RoomFixture> build = null, bool nav = false)
+    public RoomFixture(Action<RoomFixture> build = null, bool nav = false, bool view = true)
     {
         EngineHost.Reset();
         S = ScriptableObject.CreateInstance<SceneSettings>();
@@ -50,18 +57,20 @@ public class RoomFixture
         S.panSpeedCoeff = 0.01f;
         L = ScriptableObject.CreateInstance<LightSettings>();
         L.defaultOnColor = new Color(0.8f, 0.7f, 0.6f);
+        L.defaultOffColor = Color.gray;
         EngineHost.AddScene("RoomScene", () =>
         {
-            Build(nav);
+            Build(nav, view);
             build?.Invoke(this);
         });
-        EngineHost.AddScene("MenuScene", BuildMenu);
+        if (!nav)
+            EngineHost.AddScene("MenuScene", () => BuildMenu(true));
         SceneManager.LoadScene("RoomScene");
         EngineHost.Frame();
         EngineHost.Frame();
     }
 
-    void Build(bool nav)
+    void Build(bool nav, bool view)
     {
         R1 = MakeRoom("Room1", Vector3.zero);
         R2 = MakeRoom("Room2", new Vector3(20, 0, 0));
@@ -80,6 +89,7 @@ public class RoomFixture
         Cam = cam.transform;
         Cam.SetParent(Holder, false);
         Cam.localRotation = rot;
+        Fingers = new GameObject("Fingers").AddComponent<FingersScript>();
         if (nav)
         {
             var mover = cam.AddComponent<CameraMove>();
@@ -94,14 +104,32 @@ public class RoomFixture
             Nav.cameraRotationTime = 0.5f;
             Nav.wallMoveTime = 0.2f;
             Nav.wallUpY = 3;
-            return;
+            Door = Nav.gameObject.AddComponent<RoomNavigationData>();
+            (Door.roomFrom, Door.roomTo) = (R1, R2);
+            BuildMenu(false);
         }
-        Fingers = new GameObject("Fingers").AddComponent<FingersScript>();
-        var init = new GameObject("SceneInit").AddComponent<SceneInit>();
-        init.sceneSettings = S;
-        init.touchDebug = true;
-        EngineHost.SetField(init, "fingersScript", Fingers);
+        else
+        {
+            var init = new GameObject("SceneInit").AddComponent<SceneInit>();
+            init.sceneSettings = S;
+            init.touchDebug = true;
+            EngineHost.SetField(init, "fingersScript", Fingers);
+        }
         new GameObject("Touch").AddComponent<TouchProcessor>().settings = S;
+        if (view)
+            BuildView();
+        Inv = new GameObject("Inventory").AddComponent<Inventory>();
+        Inv.pickUpDisplayPrefab = new GameObject("PickUpDisplay");
+        Inv.pickUpDisplayPrefab.SetActive(false);
+        var sound = new GameObject("Sound", typeof(AudioSource));
+        Audio = sound.GetComponent<AudioSource>();
+        var assets = ScriptableObject.CreateInstance<SoundAssets>();
+        assets.soundDict = new Dictionary<Sound, AudioClip> { { Sound.Tap, Clip = new AudioClip() } };
+        sound.AddComponent<SoundManager>().soundAssets = assets;
+    }
+
+    void BuildView()
+    {
         var go = new GameObject("View");
         V = go.AddComponent<RoomViewManager>();
         Move = go.AddComponent<MoveCamera>();
@@ -119,13 +147,6 @@ public class RoomFixture
         V.startRoom = R1;
         V.cameraHolder = Holder;
         V.cameraTransform = Cam;
-        Inv = new GameObject("Inventory").AddComponent<Inventory>();
-        Inv.pickUpDisplayPrefab = new GameObject("PickUpDisplay");
-        Inv.pickUpDisplayPrefab.SetActive(false);
-        var sound = new GameObject("Sound", typeof(AudioSource));
-        var assets = ScriptableObject.CreateInstance<SoundAssets>();
-        assets.soundDict = new Dictionary<Sound, AudioClip> { { Sound.Tap, new AudioClip() } };
-        sound.AddComponent<SoundManager>().soundAssets = assets;
     }
 
     static Room MakeRoom(string name, Vector3 pos)
@@ -141,7 +162,8 @@ public class RoomFixture
         return room;
     }
 
-    void BuildMenu()
+    // The message panel; slots adds the inventory display.
+    void BuildMenu(bool slots)
     {
         var canvas = new GameObject("Canvas", typeof(RectTransform));
         var message = new GameObject("Message", typeof(RectTransform));
@@ -149,6 +171,8 @@ public class RoomFixture
         Menu = canvas.AddComponent<RoomMenuProxy>();
         Menu.messageText = new GameObject("Text", typeof(RectTransform)).AddComponent<TextMeshProUGUI>();
         Menu.messageText.transform.SetParent(message.transform);
+        if (!slots)
+            return;
         var panel = new GameObject("Panel", typeof(RectTransform));
         for (int i = 0; i < 4; i++)
         {
@@ -241,7 +265,7 @@ public class RoomFixture
 
     public static void Tap(Vector2 p) => Touches(1, t => new[] { p });
 
-    public static void TapOn(GameObject go) => Tap(ScreenOf(go.transform.position));
+    public static void TapOn(Component c) => Tap(ScreenOf(c.transform.position));
 
     public static void Swipe(bool right, float inches = 1.5f) =>
         Touches(6, t => new[] { Center + new Vector2((right ? t : -t) * inches * Screen.dpi, 0) });

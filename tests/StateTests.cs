@@ -10,7 +10,8 @@ using UnityEngine.UI;
 using Xunit;
 using static Calsaza.State;
 using static ShowConditional;
-using static Stage;
+using static Helpers;
+using static RoomFixture;
 using static StateNames;
 using static UnityEngine.EngineHost;
 
@@ -30,14 +31,14 @@ public class StateTests
             Sim(Off, On, 2f, new PlaySoundAction { sound = Sound.Tap, timing = new Vector2(0.5f, 1) }),
             Sim(Any, On, 1f, new TimelineAction { target = director, playableAsset = timeline }));
         door.stateList[1] = open;
-        Tap(door);
+        TapOn(door);
         Assert.Equal(On, door.CurrentState);
-        Assert.Equal("Nope!", Message.text);
+        Assert.Equal("Nope!", F.Message.text);
         Assert.Equal(new[] { timeline }, director.Played);
-        Assert.Empty(Audio.PlayedOneShots);
+        Assert.Empty(F.Audio.PlayedOneShots);
         Assert.Contains(FirebaseAnalytics.Events, e => e.Name == "StatefulTransition" && e["name"] == "Door" && e["to_state"] == "On");
         Run(1.1f);
-        Assert.Single(Audio.PlayedOneShots);
+        Assert.Single(F.Audio.PlayedOneShots);
         Assert.InRange(lid.localPosition.y, 0.01f, 0.5f);
         Run(1);
         Assert.Equal(Vector3.up, lid.localPosition);
@@ -62,20 +63,21 @@ public class StateTests
     public void ConditionalTransitions_BranchOnTargetStateOrSelectedItem()
     {
         Build();
+        var key = Item("Key");
         var m = new[] { new Mark(), new Mark(), new Mark(), new Mark() };
         T Cond<T>(int i, params (string, object)[] test) where T : new() => Make<T>(test.Concat(new (string, object)[] { ("From", Off), ("ToIfTrue", On),
             ("ToIfFalse", Off), ("durationIfTrue", 2f), ("durationIfFalse", 1f), ("actionsTrue", new List<ITransitionAction> { m[i] }),
             ("actionsFalse", new List<ITransitionAction> { m[i + 1] }) }).ToArray());
         var lever = Stateful("Lever", -3);
         var gate = Stateful("Gate", 3, Cond<StateConditionalTransition>(0, ("target", lever), ("targetState", On)));
-        var door = Stateful("Door", 0, Cond<ItemConditionalTransition>(2, ("item", Key)));
-        Inventory.Instance.AddToInventory(Key, Vector3.zero, Quaternion.identity);
-        Tap(gate);
-        Tap(door);
+        var door = Stateful("Door", 0, Cond<ItemConditionalTransition>(2, ("item", key)));
+        Inventory.Instance.AddToInventory(key, Vector3.zero, Quaternion.identity);
+        TapOn(gate);
+        TapOn(door);
         lever.Transition();
         Inventory.Instance.SelectItem(0);
-        Tap(gate);
-        Tap(door);
+        TapOn(gate);
+        TapOn(door);
         Assert.Equal(new[] { On, On }, new[] { gate.CurrentState, door.CurrentState });
         Assert.Equal(new[] { 2f, 1f, 2f, 1f }, m.Select(x => x.Got.Single()));
         Assert.Null(Inventory.Instance.CurrentItem);
@@ -87,8 +89,8 @@ public class StateTests
         Build();
         var (ignored, near) = (Stateful("Ignored", -3), Stateful("Near", 3));
         (ignored.ignoreTap, near.isCloseupTapable) = (true, true);
-        Tap(ignored);
-        Tap(near);
+        TapOn(ignored);
+        TapOn(near);
         Assert.Equal(new[] { Off, Off }, new[] { ignored.CurrentState, near.CurrentState });
     }
 
@@ -99,23 +101,23 @@ public class StateTests
         Build(() =>
         {
             (a, b, lamp, door) = (Stateful("A", -3), Stateful("B", 3), Stateful("Lamp", 6), Stateful("Door", -6));
-            var order = Room1.gameObject.AddComponent<OrderObserver>();
+            var order = F.R1.gameObject.AddComponent<OrderObserver>();
             (order.desiredState, order.resetState, order.waitToReset) = (On, Off, 0.5f);
             (order.desiredStatefulOrder, order.targets) = (new[] { a, b }, new[] { door });
             order.onCompleteActions = Sim(Any, Any, 1f, new PlaySoundAction { sound = Sound.Tap });
-            var watch = Room1.gameObject.AddComponent<StateObserver>();
+            var watch = F.R1.gameObject.AddComponent<StateObserver>();
             watch.statefulObjArr = new[] { a, b, door }.Select(o => new ObjectState { obj = o, stateName = On }).ToArray();
             watch.targets = new[] { lamp };
         });
-        Tap(b);
+        TapOn(b);
         Run(0.4f);
         Assert.Equal(On, b.CurrentState);
         Run(0.2f);
         Assert.Equal(Off, b.CurrentState);
-        Tap(a);
-        Tap(b);
+        TapOn(a);
+        TapOn(b);
         Assert.Equal(On, door.CurrentState);
-        Assert.Single(Audio.PlayedOneShots);
+        Assert.Single(F.Audio.PlayedOneShots);
         Frame();
         Assert.Equal(On, lamp.CurrentState);
     }
@@ -133,14 +135,14 @@ public class StateTests
             SetField(chest.gameObject.AddComponent<TransitionSound>(), "transitions",
                 new List<SoundTransition> { new SoundTransition { fromState = Start, toState = Rotatated, sound = Sound.Tap } });
         }, view: false);
-        Tap(chest);
+        TapOn(chest);
         Assert.Equal(Rotatated, chest.CurrentState);
         Assert.True(lamp.activeSelf);
         chest.Transition(Rotatated);
-        Tap(chest);
+        TapOn(chest);
         Assert.False(lamp.activeSelf);
         chest.Transition(Start);
-        Assert.Equal(3, Audio.PlayedOneShots.Count);
+        Assert.Equal(3, F.Audio.PlayedOneShots.Count);
     }
 
     [Fact]
@@ -149,6 +151,7 @@ public class StateTests
         StatefulObjectOld chest = null, other = null;
         Build(() => (chest, other) = (Old("Chest", 0, new LoadLevelState { sceneIndex = 1 }), Old("Other", 3)));
         AddScene("Next", () => { });
+        var key = Item("Key");
         var a = new GameObject("A");
         var (mesh, image, director, box) = (a.AddComponent<MeshRenderer>(), a.AddComponent<Image>(), a.AddComponent<PlayableDirector>(), a.AddComponent<BoxCollider>());
         var b = new GameObject("B").transform;
@@ -170,8 +173,8 @@ public class StateTests
                 new IgnoreTapState { target = other, ignoreTap = true },
                 new TimelineState { target = director, playableAsset = timeline },
                 new SoundState { sound = Sound.Tap, volumeScale = 0.5f },
-                new GiveItemState { item = Key, pickUpPoint = b },
-                new RoomTrasitionState { roomTransition = Door },
+                new GiveItemState { item = key, pickUpPoint = b },
+                new RoomTrasitionState { roomTransition = F.Door },
             }
         };
         chest.Tap();
@@ -182,11 +185,11 @@ public class StateTests
         Assert.Same(material, mesh.sharedMaterial);
         Assert.Same(sprite, image.sprite);
         Assert.Equal(Color.red, image.color);
-        Assert.True(!b.gameObject.activeSelf && !box.enabled && other.ignoreTap && Room2.gameObject.activeSelf);
+        Assert.True(!b.gameObject.activeSelf && !box.enabled && other.ignoreTap && F.R2.gameObject.activeSelf);
         Assert.Equal(new[] { timeline }, director.Played);
-        Assert.Equal(new[] { (Clip, 0.5f) }, Audio.PlayedOneShots);
+        Assert.Equal(new[] { (F.Clip, 0.5f) }, F.Audio.PlayedOneShots);
         Inventory.Instance.SelectItem(0);
-        Assert.Same(Key, Inventory.Instance.CurrentItem);
+        Assert.Same(key, Inventory.Instance.CurrentItem);
         chest.Tap();
         Frame();
         Assert.Equal("Next", SceneManager.GetActiveScene().name);

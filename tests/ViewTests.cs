@@ -65,8 +65,8 @@ public class ViewTests
         });
         var ta = a.GetComponent<TapProbe>();
         var tp = parent.GetComponent<TapProbe>();
-        RoomFixture.TapOn(a);
-        RoomFixture.TapOn(child);
+        RoomFixture.TapOn(a.transform);
+        RoomFixture.TapOn(child.transform);
         RoomFixture.Tap(new Vector2(5, 5));
         Assert.Equal(1, ta.Taps);
         Assert.Equal(1, tp.Taps);
@@ -131,7 +131,7 @@ public class ViewTests
     [Fact]
     public void RoomNavigator_RotateTurnsAboutRoomOneAtATime()
     {
-        var f = new RoomFixture(nav: true);
+        var f = new RoomFixture(nav: true, view: false);
         EngineHost.Run(0.3f);
         var start = f.Holder.position;
         f.Nav.Rotate(true);
@@ -173,7 +173,7 @@ public class ViewTests
     [Fact]
     public void CameraMove_MoveCameraEasesTowardDeltaWithinMaxDistance()
     {
-        var f = new RoomFixture(nav: true);
+        var f = new RoomFixture(nav: true, view: false);
         var mover = f.Cam.GetComponent<CameraMove>();
         mover.MoveCamera(new Vector3(100, -100, 0));
         Assert.Equal(0.5f, f.Cam.localPosition.x, 3);
@@ -238,7 +238,7 @@ public class ViewTests
         var f = new RoomFixture(r => r.AddCloseup());
         var start = f.Cam.position;
         var left = f.View.closeupCameraLeft.transform;
-        RoomFixture.TapOn(f.View.gameObject);
+        RoomFixture.TapOn(f.View);
         EngineHost.Run(0.5f);
         Assert.True(f.Closeup.IsCloseup);
         Near(left.position, f.Cam.position);
@@ -264,7 +264,7 @@ public class ViewTests
         var f = new RoomFixture(r => r.AddCloseup());
         RoomFixture.Swipe(true);
         EngineHost.Run(1f);
-        RoomFixture.TapOn(f.View.gameObject);
+        RoomFixture.TapOn(f.View);
         EngineHost.Run(0.5f);
         Near(f.View.closeupCameraRight.transform.position, f.Cam.position);
     }
@@ -274,7 +274,7 @@ public class ViewTests
     {
         GameObject box = null;
         var f = new RoomFixture(r => (box = r.Box("Z", new Vector3(0, 0.5f, 0))).AddComponent<TapToZoom>());
-        RoomFixture.TapOn(box);
+        RoomFixture.TapOn(box.transform);
         Assert.False(box.GetComponent<BoxCollider>().enabled);
         Assert.Equal(2f, f.Camera.orthographicSize);
         Near(new Vector3(-17.2f, 12.7f, -16.5f), f.Cam.position);
@@ -306,7 +306,7 @@ public class ViewTests
     {
         var f = new RoomFixture(r => r.AddCloseup());
         var start = f.Cam.position;
-        RoomFixture.TapOn(f.View.gameObject);
+        RoomFixture.TapOn(f.View);
         EngineHost.Run(0.5f);
         new RoomTransitionAction { toRoom = f.R2 }.DoAction(0);
         EngineHost.Run(0.5f);
@@ -320,7 +320,7 @@ public class ViewTests
     [Fact]
     public void RoomNavigator_MoveGoesEitherWayBetweenItsRooms()
     {
-        var f = new RoomFixture(nav: true);
+        var f = new RoomFixture(nav: true, view: false);
         var door = new GameObject("Door").AddComponent<RoomNavigationData>();
         door.roomFrom = f.R1;
         door.roomTo = f.R2;
@@ -384,7 +384,7 @@ public class ViewTests
         var f = new RoomFixture(r => r.AddCloseup());
         var start = f.Cam.position;
         var holder = f.Holder.position;
-        RoomFixture.TapOn(f.View.gameObject);
+        RoomFixture.TapOn(f.View);
         EngineHost.Run(0.5f);
         var cam = f.Cam.position;
         f.V.Pan(new Vector3(100, 0));
@@ -415,7 +415,7 @@ public class ViewTests
             pick.item = key;
             pick.pickPoint = box.transform;
         });
-        RoomFixture.TapOn(box);
+        RoomFixture.TapOn(box.transform);
         Assert.False(box.activeSelf);
         Assert.True(f.Icon(0).enabled);
         Assert.Same(key.sprite, f.Icon(0).sprite);
