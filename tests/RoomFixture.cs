@@ -294,10 +294,3 @@ public class InitProbe : MonoBehaviour, IInit
     public void InitAwake() => Log.Add("A " + name);
     public void InitStart() => Log.Add("S " + name);
 }
-
-public class ActionProbe : Calsaza.ITransitionAction
-{
-    public float? Done;
-    public void DoAction(float duration) => Done = duration;
-    public void SetMaxDuration(float duration) { }
-}

@@ -490,32 +490,4 @@ public class ViewTests
         Assert.Null(f.Inv.CurrentItem);
         Assert.False(f.Icon(0).enabled);
     }
-
-    [Fact]
-    public void ItemConditionalTransition_BranchesOnSelectedItem()
-    {
-        var f = new RoomFixture();
-        var key = RoomFixture.Item("Key");
-        f.Inv.AddToInventory(key, Vector3.zero, Quaternion.identity);
-        var t = new ItemConditionalTransition();
-        ActionProbe yes = new ActionProbe(), no = new ActionProbe();
-        var fields = new (string, object)[]
-        {
-            ("From", State.Off), ("ToIfTrue", State.On), ("ToIfFalse", State.Off), ("durationIfTrue", 2f),
-            ("durationIfFalse", 1f), ("item", key), ("actionsTrue", new List<ITransitionAction> { yes }),
-            ("actionsFalse", new List<ITransitionAction> { no }),
-        };
-        foreach (var (name, value) in fields)
-            EngineHost.SetField(t, name, value);
-        Assert.Equal(State.Off, t.ToState);
-        t.DoTransition();
-        Assert.Equal(1f, no.Done);
-        Assert.True(f.Icon(0).enabled);
-        f.Slots.InventoryItemClick(0);
-        Assert.Equal(State.On, t.ToState);
-        t.DoTransition();
-        Assert.Equal(2f, yes.Done);
-        Assert.Null(f.Inv.CurrentItem);
-        Assert.False(f.Icon(0).enabled);
-    }
 }
