@@ -32,11 +32,11 @@ namespace UnityEngine
     {
         internal static Touch[] currentTouches = new Touch[0];
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
-        internal static readonly Dictionary<int, int> mouseDownFrames = new Dictionary<int, int>();
 
         public static int touchCount => currentTouches.Length;
         public static Touch[] touches => (Touch[])currentTouches.Clone();
-        public static Vector3 mousePosition { get; internal set; }
+        // The host has touches and keys only: no mouse, so no button is ever down.
+        public static Vector3 mousePosition => Vector3.zero;
 
         public static Touch GetTouch(int index)
         {
@@ -50,12 +50,12 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button)
         {
-            return mouseDownFrames.ContainsKey(button);
+            return false;
         }
 
         public static bool GetMouseButtonDown(int button)
         {
-            return mouseDownFrames.TryGetValue(button, out int frame) && frame == Time.frameCount;
+            return false;
         }
     }
 

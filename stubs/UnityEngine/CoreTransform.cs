@@ -1,11 +1,10 @@
 // Stand-in for the Unity engine (UnityEngine): Transform, the position and rotation of an object
 // through its parent chain. Scale is stored but does not enter the world pose.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         private Transform parentTransform;
@@ -51,11 +50,6 @@ namespace UnityEngine
         public Transform GetChild(int index)
         {
             return children[index];
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToArray().GetEnumerator();
         }
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
