@@ -155,11 +155,14 @@ public static class Program
         }
         RoomViewManager view = RoomViewManager.Instance;
         string size = Camera.main.orthographicSize.ToString("0.00", CultureInfo.InvariantCulture);
+        Vector3 p = Camera.main.transform.position;
+        string camera = string.Format(CultureInfo.InvariantCulture, "({0:0.00},{1:0.00},{2:0.00})", p.x, p.y, p.z);
         TMPro.TextMeshProUGUI text = RoomMenuProxy.Instance?.messageText;
         bool shown = text != null && text.transform.parent.gameObject.activeSelf;
         StatefulObject door = Find("Door")?.GetComponent<StatefulObject>();
         string closeup = view.closeupCamera.IsCloseup ? "yes" : "no";
         return $"room={room} view={view.rotationScheduler.CurRotation} closeup={closeup} size={size}"
+            + $" camera={camera}"
             + $" inventory=[{Inventory()}] message={(shown ? "\"" + text.text + "\"" : "none")}"
             + $" door={(door != null ? door.CurrentState.ToString() : "none")}";
     }

@@ -27,6 +27,7 @@ public class CameraMove : MonoBehaviour {
 
 	public Tweener MoveToStart(float cameraMoveTime)
 	{
+		targetPosition = startPosition;
 		return transform.DOLocalMove (startPosition, cameraMoveTime);
 	}
 

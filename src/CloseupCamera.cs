@@ -23,6 +23,7 @@ public class CloseupCamera : CameraMonoBase
     {
         this.closeupView = closeupView;
         orientation = curView;
+        isOtherCamera = false;
         IsCloseup = true;
 
         var closeupCamera = closeupView.GetCamera(curView);

@@ -136,21 +136,20 @@ public class RoomViewManager : MonoBehaviour
         var fromRoom = curRoom;
         curRoom = toRoom;
         fromRoom.DisableRoom();
-        toRoom.EnableRoom();
-
         curRoom.Setup(sceneSettings, lightSettings.defaultOnColor, lightSettings.defaultOffColor);
+        toRoom.EnableRoom();
 
         rotationScheduler.SetRoom(toRoom);
 
         Vector3 delta = toRoom.Position - fromRoom.Position;
-        // In close-up the return transition handles the room change and returns early, so zoom,
-        // move and the analytics event are skipped.
+        SetZoom(toRoom);
+        // In close-up the return transition handles the room change and returns early, so move
+        // and the analytics event are skipped; it returns to the size SetZoom chose.
         if (closeupCamera.IsCloseup)
         {
-            closeupCamera.ReturnTransition(delta, toRoom.orthoSize);
+            closeupCamera.ReturnTransition(delta, toRoom.useCustomZoom ? toRoom.orthoSize : sceneSettings.defaultOrthoSize);
             return;
         }
-        SetZoom(toRoom);
         moveCamera.Move(delta);
         
         Firebase.Analytics.FirebaseAnalytics.LogEvent("RoomTransition", "to_room", toRoom.name);

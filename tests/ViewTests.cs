@@ -302,9 +302,13 @@ public class ViewTests
     }
 
     [Fact]
-    public void ChangeRoom_FromCloseupReturnsIntoNewRoom()
+    public void ChangeRoom_FromCloseupReturnsIntoNewRoomAtItsZoom()
     {
-        var f = new RoomFixture(r => r.AddCloseup());
+        var f = new RoomFixture(r =>
+        {
+            r.AddCloseup();
+            (r.R1.useCustomZoom, r.R1.orthoSize, r.R1.orthoLimits, r.R2.useCustomZoom) = (true, 6, new Vector2(5, 9), false);
+        });
         var start = f.Cam.position;
         RoomFixture.TapOn(f.View);
         EngineHost.Run(0.5f);
@@ -313,8 +317,10 @@ public class ViewTests
         Assert.False(f.Closeup.IsCloseup);
         Near(start + Offset, f.Cam.position);
         Assert.Same(f.Holder, f.Cam.parent);
-        Assert.Equal(6f, f.Camera.orthographicSize);
+        Assert.Equal(4f, f.Camera.orthographicSize);
         Assert.True(f.R2.gameObject.activeSelf);
+        f.Menu.OnZoom(100f);
+        Assert.Equal(7f, f.Camera.orthographicSize);
     }
 
     [Fact]
@@ -400,6 +406,11 @@ public class ViewTests
         Near(start, f.Cam.position);
         Near(holder, f.Holder.position);
         Assert.Equal(0, f.Rot.CurRotation);
+        RoomFixture.TapOn(f.View);
+        EngineHost.Run(0.5f);
+        RoomFixture.Swipe(true);
+        EngineHost.Run(0.5f);
+        Near(f.View.closeupCameraRight.transform.position, f.Cam.position);
     }
 
     // Job 8
