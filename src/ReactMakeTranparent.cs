@@ -45,7 +45,7 @@ public class ReactMakeTranparent : MonoBehaviour, IReaction
         }
         meshRenderer.materials = mats;
         Color newColor = Color.blue;
-       transpMaterial.DOFade(0, 5).SetEase(Ease.OutExpo);
+       transpMaterial.DOFade(0, duration).SetEase(Ease.OutExpo);
     }
 
     /// <summary>

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Hides itemObject, or this object itself when none is set, on any tap number.
+/// Hides itemObject, or this object itself when none is set, on any tap number; when item is set,
+/// it first goes to the inventory from the hidden object's position.
 /// </summary>
 public class ReactPickUp : MonoBehaviour, IReaction
 {
@@ -10,6 +11,11 @@ public class ReactPickUp : MonoBehaviour, IReaction
 
     public void React(int tap)
     {
+        if (item != null)
+        {
+            Transform from = (itemObject != null ? itemObject : gameObject).transform;
+            Inventory.Instance.AddToInventory(item, from.position, from.rotation);
+        }
         if (itemObject != null)
             itemObject.SetActive(false);
         else

@@ -80,12 +80,11 @@ public class ShowConditional : SerializedMonoBehaviour
     }
 
     /// <summary>
-    /// The flag bits start at 1&lt;&lt;1, so direction value 0 maps to bit 1 (1&lt;&lt;0), which no
-    /// Sides member has.
+    /// One flag bit per direction: TopLeft is direction 0, BottomLeft direction 3.
     /// </summary>
     [System.Flags]
 
-    public enum Sides { TopLeft = 1<<1, TopRight = 1<<2, BottomRight = 1<<3, BottomLeft = 1<<4 }
+    public enum Sides { TopLeft = 1<<0, TopRight = 1<<1, BottomRight = 1<<2, BottomLeft = 1<<3 }
     public class OrientationCondition : IShowCondition
     {
         public Sides showOnOrientation;

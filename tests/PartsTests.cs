@@ -24,20 +24,23 @@ public class PartsTests
         var enable = chest.AddComponent<ReactEnable>();
         (enable.tapIndex, enable.objectToEnable) = (1, gem);
         var fade = chest.AddComponent<ReactMakeTranparent>();
-        (fade.tapIndex, fade.transpMaterial) = (1, new Material());
-        chest.AddComponent<ReactPickUp>().itemObject = coin;
+        (fade.tapIndex, fade.transpMaterial, fade.duration) = (1, new Material(), 0.2f);
+        var pick = chest.AddComponent<ReactPickUp>();
+        (pick.itemObject, pick.item) = (coin, Item("Coin"));
         var travel = chest.AddComponent<ReactSwitchRoom>();
         (travel.tapIndex, travel.roomTransition) = (2, F.Door);
         TapOn(chest.transform);
         Run(0.3f);
         Assert.Equal(Vector3.up, lid.localPosition);
         Assert.False(coin.activeSelf);
+        F.Inv.SelectItem(0);
+        Assert.Same(pick.item, F.Inv.CurrentItem);
         TapOn(chest.transform);
         Run(0.3f);
         Assert.Equal(Vector3.zero, lid.localPosition);
         Assert.True(gem.activeSelf);
         Assert.Same(fade.transpMaterial, chest.GetComponent<MeshRenderer>().materials[0]);
-        Assert.True(fade.transpMaterial.color.a < 1f);
+        Assert.Equal(0f, fade.transpMaterial.color.a);
         TapOn(chest.transform);
         Assert.True(F.R2.gameObject.activeSelf);
     }
@@ -142,6 +145,9 @@ public class PartsTests
         (F.R1.customLightOnState, F.R1.stateOnLight) = (true, Color.red);
         F.R1.SetLightOnState();
         Assert.Equal(Color.red, RenderSettings.ambientLight);
+        F.R2.customLightOnState = false;
+        F.V.Transition(F.R2);
+        Assert.Equal(F.L.defaultOnColor, RenderSettings.ambientLight);
     }
 
     [Fact]

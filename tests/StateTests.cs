@@ -120,6 +120,8 @@ public class StateTests
         Assert.Single(F.Audio.PlayedOneShots);
         Frame();
         Assert.Equal(On, lamp.CurrentState);
+        Run(1f);
+        Assert.Equal(On, a.CurrentState);
     }
 
     [Fact]
@@ -243,5 +245,17 @@ public class StateTests
         Assert.Equal(new[] { false, true }, shows.Select(s => s.target.activeSelf));
         b.Tap();
         Assert.True(shows[0].target.activeSelf);
+    }
+
+    [Fact]
+    public void ShowConditional_OrientationShowsSideInTheTwoViewsFacingIt()
+    {
+        Build();
+        var (topLeft, bottomLeft) = (new OrientationCondition { showOnOrientation = Sides.TopLeft },
+            new OrientationCondition { showOnOrientation = Sides.BottomLeft });
+        var seen = new List<string>();
+        for (int view = 0; view < 4; view++, F.Nav.Rotate(true), Run(1f))
+            seen.Add($"{topLeft.IsTrue()} {bottomLeft.IsTrue()}");
+        Assert.Equal(new[] { "True False", "False False", "False True", "True True" }, seen);
     }
 }

@@ -27,6 +27,7 @@ namespace Calsaza
         private int nextOrderIndex = 0;
         public float waitToReset = 0f;
         private int counter = 0;
+        private bool isResetting = false;
 
         /// <summary>
         /// Nothing to initialise in awake
@@ -56,8 +57,8 @@ namespace Calsaza
         private void OnStateChange(IStateful source, State fromState, State toState)
         {
             // Once the sequence is complete, further changes are ignored, so the completion
-            // actions fire only once.
-            if (nextOrderIndex == desiredStatefulOrder.Length)
+            // actions fire only once; the reset's own changes are not moves.
+            if (nextOrderIndex == desiredStatefulOrder.Length || isResetting)
                 return;
 
             Debug.Log("Detected State change", gameObject);
@@ -87,10 +88,12 @@ namespace Calsaza
         private IEnumerator SetDefaultState()
         {
             yield return new WaitForSeconds(waitToReset);
-            // The reset transitions fire OnStateChange for each object. isResetState makes those
-            // callbacks count as Partial, not Wrong.
+            // The reset transitions fire OnStateChange for each object. isResetting makes those
+            // callbacks ignored, so they count as no move.
+            isResetting = true;
             foreach(var obj in desiredStatefulOrder)
                 obj.Transition(resetState);
+            isResetting = false;
             onResetActions?.DoTransition();
         }
 
