@@ -49,6 +49,6 @@ public class ConditionalStatefulObject : StatefulBase<StateConditionalStruct>
       }
     }
 
-    throw new ArgumentException("No such state: {0}", CurrentState.ToString());
+    throw new ArgumentException("No such state: " + CurrentState);
   }
 }

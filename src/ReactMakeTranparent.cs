@@ -12,7 +12,7 @@ public class ReactMakeTranparent : MonoBehaviour, IReaction
     private void Start()
     {
         meshRenderer = GetComponent<MeshRenderer>();
-        Material material = new Material(transpMaterial);
+        transpMaterial = new Material(transpMaterial);
        transpMaterial.color = Color.red;
     }
 
@@ -32,8 +32,8 @@ public class ReactMakeTranparent : MonoBehaviour, IReaction
 
 
     /// <summary>
-    /// Replaces every material slot on the renderer with the shared transpMaterial and fades that
-    /// shared asset.
+    /// Replaces every material slot on the renderer with this object's copy of transpMaterial and
+    /// fades that copy.
     /// </summary>
     void MakeTransparent()
     {

@@ -11,9 +11,8 @@ public class RestartGame : MonoBehaviour
 
     private void Update()
     {
-        // GetKey is true on every frame the key is held, so the reload is requested repeatedly
-        // while it stays down.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only on the frame the key is pressed, so holding it reloads once.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
         }

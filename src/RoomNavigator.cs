@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using DG.Tweening;
 
@@ -79,9 +81,8 @@ public class RoomNavigator : MonoBehaviour
             var initComponents = room.GetComponents<IInit>();
             Debug.Log("InitC: " + initComponents.Length);
             InitComponentArray(initComponents);
-            // Includes inactive children, and repeats components on the room root already returned
-            // by GetComponents, so those are called twice.
-            var allInitCompnents = room.transform.GetComponentsInChildren<IInit>(true);
+            // Includes inactive children, less the components on the room root already called.
+            var allInitCompnents = room.transform.GetComponentsInChildren<IInit>(true).Except(initComponents).ToArray();
             InitComponentArray(allInitCompnents);
         }
 
@@ -90,7 +91,7 @@ public class RoomNavigator : MonoBehaviour
             var initComponents = room.GetComponents<IInit>();
             Debug.Log("StartC: " + initComponents.Length);
             StartComponentArray(initComponents);
-            var allInitCompnents = room.transform.GetComponentsInChildren<IInit>(true);
+            var allInitCompnents = room.transform.GetComponentsInChildren<IInit>(true).Except(initComponents).ToArray();
             StartComponentArray(allInitCompnents);
         }
     }
@@ -239,7 +240,7 @@ public class RoomNavigator : MonoBehaviour
         }
 
         pos.y = wallDownY;
-        wallTrans.DOLocalMove(pos, wallMoveTime);
+        MoveWall(wallTrans, pos);
     }
 
     private void DisableWall(int wallIndex)
@@ -258,8 +259,20 @@ public class RoomNavigator : MonoBehaviour
         wallTrans.localPosition = pos;
 
         pos.y = wallUpY;
-        var tweener = wallTrans.DOLocalMove(pos, wallMoveTime);
+        var tweener = MoveWall(wallTrans, pos);
         tweener.onComplete += () => wallTrans.gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// One tween per wall, so a new move kills the old one instead of both fighting over
+    /// localPosition.
+    /// </summary>
+    private Dictionary<Transform, Tweener> wallTweeners = new Dictionary<Transform, Tweener>();
+    private Tweener MoveWall(Transform wallTrans, Vector3 pos)
+    {
+        if (wallTweeners.TryGetValue(wallTrans, out Tweener old))
+            old.Kill();
+        return wallTweeners[wallTrans] = wallTrans.DOLocalMove(pos, wallMoveTime);
     }
 
     /// <summary>

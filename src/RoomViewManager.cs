@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -87,7 +88,7 @@ public class RoomViewManager : MonoBehaviour
         {
             var initComponents = room.GetComponents<IInit>();
             InitComponentArray(initComponents);
-            var allInitCompnents = room.transform.GetComponentsInChildren<IInit>(true);
+            var allInitCompnents = room.transform.GetComponentsInChildren<IInit>(true).Except(initComponents).ToArray();
             InitComponentArray(allInitCompnents);
         }
 
@@ -96,7 +97,7 @@ public class RoomViewManager : MonoBehaviour
         {
             var initComponents = room.GetComponents<IInit>();
             StartComponentArray(initComponents);
-            var allInitCompnents = room.transform.GetComponentsInChildren<IInit>(true);
+            var allInitCompnents = room.transform.GetComponentsInChildren<IInit>(true).Except(initComponents).ToArray();
             StartComponentArray(allInitCompnents);
         }
     }

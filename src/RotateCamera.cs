@@ -48,7 +48,7 @@ public class RotateCamera : CameraMonoBase
             var elapsed = sequence.Elapsed();
             // Computes the remaining fraction from elapsed seconds, e.g. 0.25 s elapsed with a 1 s
             // rotation time leaves 0.75 of a quarter turn.
-            var leftPercent = (1 - elapsed) / settings.cameraRotationTime;
+            var leftPercent = 1 - elapsed / settings.cameraRotationTime;
             var axis = Vector3.up * (isClockwise ? 90f : -90f);
             sequence = DOTween.Sequence();
             sequence.Append(rotationPoint.DORotate(rotationPoint.rotation.eulerAngles + leftPercent * axis, leftPercent * settings.cameraRotationTime).SetEase(Ease.OutSine));

@@ -52,6 +52,6 @@ public class StatefulObjectOld : StatefulBase<StateStruct>
       }
     }
 
-    throw new ArgumentException("No such state: {0}", CurrentState.ToString());
+    throw new ArgumentException("No such state: " + CurrentState);
   }
 }

@@ -24,7 +24,8 @@ public class PartsTests
         var enable = chest.AddComponent<ReactEnable>();
         (enable.tapIndex, enable.objectToEnable) = (1, gem);
         var fade = chest.AddComponent<ReactMakeTranparent>();
-        (fade.tapIndex, fade.transpMaterial, fade.duration) = (1, new Material(), 0.2f);
+        var glass = new Material();
+        (fade.tapIndex, fade.transpMaterial, fade.duration) = (1, glass, 0.2f);
         var pick = chest.AddComponent<ReactPickUp>();
         (pick.itemObject, pick.item) = (coin, Item("Coin"));
         var travel = chest.AddComponent<ReactSwitchRoom>();
@@ -41,6 +42,7 @@ public class PartsTests
         Assert.True(gem.activeSelf);
         Assert.Same(fade.transpMaterial, chest.GetComponent<MeshRenderer>().materials[0]);
         Assert.Equal(0f, fade.transpMaterial.color.a);
+        Assert.True(glass.color == Color.white);
         TapOn(chest.transform);
         Assert.True(F.R2.gameObject.activeSelf);
     }

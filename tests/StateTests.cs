@@ -98,6 +98,7 @@ public class StateTests
     public void Job11_PuzzlesStepTargetsOnceWhenRightAndResetWrongOrder()
     {
         StatefulObject a = null, b = null, lamp = null, door = null;
+        StateObserver watch = null;
         Build(() =>
         {
             (a, b, lamp, door) = (Stateful("A", -3), Stateful("B", 3), Stateful("Lamp", 6), Stateful("Door", -6));
@@ -105,15 +106,17 @@ public class StateTests
             (order.desiredState, order.resetState, order.waitToReset) = (On, Off, 0.5f);
             (order.desiredStatefulOrder, order.targets) = (new[] { a, b }, new[] { door });
             order.onCompleteActions = Sim(Any, Any, 1f, new PlaySoundAction { sound = Sound.Tap });
-            var watch = F.R1.gameObject.AddComponent<StateObserver>();
+            watch = Thing("Watch", 9).AddComponent<StateObserver>();
             watch.statefulObjArr = new[] { a, b, door }.Select(o => new ObjectState { obj = o, stateName = On }).ToArray();
             watch.targets = new[] { lamp };
         });
+        watch.gameObject.SetActive(false);
         TapOn(b);
         Run(0.4f);
         Assert.Equal(On, b.CurrentState);
         Run(0.2f);
         Assert.Equal(Off, b.CurrentState);
+        watch.gameObject.SetActive(true);
         TapOn(a);
         TapOn(b);
         Assert.Equal(On, door.CurrentState);

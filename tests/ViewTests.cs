@@ -25,6 +25,7 @@ public class ViewTests
         FirebaseLoader.App = null;
         var f = new RoomFixture(r =>
         {
+            r.R1.gameObject.AddComponent<InitProbe>();
             new GameObject("P1", typeof(InitProbe)).transform.SetParent(r.R1.transform);
             new GameObject("P2", typeof(InitProbe)).transform.SetParent(r.R2.transform);
             new GameObject("Firebase", typeof(FirebaseLoader), typeof(UserReportingConfigureOnly));
@@ -33,7 +34,7 @@ public class ViewTests
         Assert.Equal(2, SceneManager.sceneCount);
         Assert.Equal(4f, f.Camera.orthographicSize);
         Assert.True(f.L.defaultOnColor == RenderSettings.ambientLight);
-        Assert.Equal(new[] { "A P1", "A P2", "S P1", "S P2" }, InitProbe.Log);
+        Assert.Equal(new[] { "A Room1", "A P1", "A P2", "S Room1", "S P1", "S P2" }, InitProbe.Log);
         Assert.True(f.R1.Walls[2].activeSelf);
         EngineHost.Run(0.3f);
         RoomFixture.AssertWalls(f.R1, 0, 1);
@@ -131,7 +132,9 @@ public class ViewTests
     [Fact]
     public void RoomNavigator_RotateTurnsAboutRoomOneAtATime()
     {
-        var f = new RoomFixture(nav: true, view: false);
+        InitProbe.Log.Clear();
+        var f = new RoomFixture(r => r.R1.gameObject.AddComponent<InitProbe>(), nav: true, view: false);
+        Assert.Equal(new[] { "A Room1", "S Room1" }, InitProbe.Log);
         EngineHost.Run(0.3f);
         var start = f.Holder.position;
         f.Nav.Rotate(true);
@@ -140,6 +143,13 @@ public class ViewTests
         EngineHost.Run(1f);
         Near(Turned(start, 90), f.Holder.position);
         Assert.Null(f.Holder.parent);
+        RoomFixture.AssertWalls(f.R1, 1, 2);
+        // Turning back while the wall that left the view still rises brings it down to stay.
+        f.Nav.wallMoveTime = 1f;
+        f.Nav.Rotate(true);
+        EngineHost.Run(0.6f);
+        f.Nav.Rotate(false);
+        EngineHost.Run(1.5f);
         RoomFixture.AssertWalls(f.R1, 1, 2);
     }
 

@@ -57,12 +57,13 @@ namespace Calsaza
         public override void DoTransition()
         {
             Debug.Log($"Transitioning: {this.From} -> {this.ToState}, condition: {this.EvalCondition}");
-            // The condition is read once for the action list; Duration below re-reads it, so both
-            // agree only if target's state does not change in between.
+            // The condition is read once for the action list and its duration, so an action that
+            // changes target's state does not give the later actions the other branch's duration.
             var actions = this.EvalCondition ? this.actionsTrue : this.actionsFalse;
+            var duration = this.Duration;
             foreach (var action in actions)
             {
-                action.DoAction(Duration);
+                action.DoAction(duration);
             }
         }
     }

@@ -40,6 +40,15 @@ namespace Calsaza
         }
 
         /// <summary>
+        /// A check that could not start, or was stopped when the object went inactive, no longer
+        /// blocks the next one.
+        /// </summary>
+        private void OnEnable()
+        {
+            scheduleCheck = false;
+        }
+
+        /// <summary>
         /// Several changes in the same frame start only one check.
         /// </summary>
         private void OnStateChange(IStateful source, State fromState, State toState)

@@ -44,9 +44,9 @@ namespace Calsaza
 
         public void InitAwake()
         {
-            // isInitialised is set only in InitStart. Calling InitAwake twice before that rebuilds
-            // the event and drops the listeners already added.
-            if (isInitialised)
+            // isInitialised is set only in InitStart; a second InitAwake before that keeps the event,
+            // so the listeners already added stay.
+            if (isInitialised || onStateChangeEvent != null)
                 return;
 
 

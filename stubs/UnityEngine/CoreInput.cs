@@ -32,6 +32,8 @@ namespace UnityEngine
     {
         internal static Touch[] currentTouches = new Touch[0];
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+        // Pressed since the last frame ended.
+        internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 
         public static int touchCount => currentTouches.Length;
         public static Touch[] touches => (Touch[])currentTouches.Clone();
@@ -43,9 +45,9 @@ namespace UnityEngine
             return currentTouches[index];
         }
 
-        public static bool GetKey(KeyCode key)
+        public static bool GetKeyDown(KeyCode key)
         {
-            return keys.Contains(key);
+            return keysDown.Contains(key);
         }
 
         public static bool GetMouseButton(int button)
