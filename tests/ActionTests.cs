@@ -15,7 +15,7 @@ public class ActionTests
     static string Scene => SceneManager.GetActiveScene().name;
 
     [Fact]
-    public void Job10_TextItemTimelineSoundAndTapActions()
+    public void TextItemTimelineSoundAndTapActions()
     {
         Build();
         var key = Item("Key");
@@ -39,7 +39,7 @@ public class ActionTests
     }
 
     [Fact]
-    public void Job10_ForceExplosionAndShakeActions()
+    public void ForceExplosionAndShakeActions()
     {
         Build();
         var pile = new GameObject("Pile").transform;
@@ -60,7 +60,7 @@ public class ActionTests
     }
 
     [Fact]
-    public void Job10_RoomTransitionLightAndLevelFinishActions()
+    public void RoomTransitionLightAndLevelFinishActions()
     {
         Build(() => F.Holder.position = new Vector3(0, 0, -10));
         AddScene("EndOfDemoScene", () => { });
@@ -79,7 +79,7 @@ public class ActionTests
     }
 
     [Fact]
-    public void Job15_MessageShowsLocalizedTermForItsTime()
+    public void MessageShowsLocalizedTermForItsTime()
     {
         Build();
         RoomMenuProxy.Instance.SetText("Nope", 1f);
@@ -95,7 +95,7 @@ public class ActionTests
     }
 
     [Fact]
-    public void Job16_SoundManagerPlaysClipOfSound()
+    public void SoundManagerPlaysClipOfSound()
     {
         Build();
         SoundManager.Instance.PlaySound(Sound.None);
@@ -104,7 +104,7 @@ public class ActionTests
     }
 
     [Fact]
-    public void Job17_SceneFlowLoadsScenesInBuildOrder()
+    public void SceneFlowLoadsScenesInBuildOrder()
     {
         Build(() => new GameObject("Restart").AddComponent<RestartGame>());
         AddScene("Next", () =>

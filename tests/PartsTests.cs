@@ -12,7 +12,7 @@ using static UnityEngine.EngineHost;
 public class PartsTests
 {
     [Fact]
-    public void Job13_TapSequencerRunsReactionsByTapCount()
+    public void TapSequencerRunsReactionsByTapCount()
     {
         Build();
         var (chest, lid, gem, coin) = (Thing("Chest", 0), new GameObject("Lid").transform, new GameObject("Gem"), new GameObject("Coin"));
@@ -69,7 +69,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job14_KeypadShowsWrongOrRightCodeWithinItsLengthAndResets()
+    public void KeypadShowsWrongOrRightCodeWithinItsLengthAndResets()
     {
         Reset();
         var pad = new GameObject("Keypad").AddComponent<KeypadObject>();
@@ -88,7 +88,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job18_TimerDisplayCountsMinutesAndSeconds()
+    public void TimerDisplayCountsMinutesAndSeconds()
     {
         Reset();
         var text = new GameObject("Timer", typeof(TextMeshProUGUI), typeof(TimerDisplay)).GetComponent<TextMeshProUGUI>();
@@ -97,7 +97,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job19_FramerateMonitorReportsLongSlowSpellOnly()
+    public void FramerateMonitorReportsLongSlowSpellOnly()
     {
         Reset();
         new GameObject("Monitor", typeof(FramerateMonitor));
@@ -111,7 +111,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job20_TapsPlayTimelinesAndMoveObjects()
+    public void TapsPlayTimelinesAndMoveObjects()
     {
         Build();
         var clips = new[] { ScriptableObject.CreateInstance<PlayableAsset>(), ScriptableObject.CreateInstance<PlayableAsset>() };
@@ -139,7 +139,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job21_RoomLightsUseCustomOrDefaultColours()
+    public void RoomLightsUseCustomOrDefaultColours()
     {
         Build();
         F.R1.SetLightOffState();
@@ -153,7 +153,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void Job22_SmallPartsEnableHideAndFlip()
+    public void SmallPartsEnableHideAndFlip()
     {
         Reset();
         var target = new GameObject("Target");

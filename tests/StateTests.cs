@@ -18,7 +18,7 @@ using static UnityEngine.EngineHost;
 public class StateTests
 {
     [Fact]
-    public void Job09_TapStepsStatefulObjectThroughTimedTransitions()
+    public void TapStepsStatefulObjectThroughTimedTransitions()
     {
         Build();
         var lid = new GameObject("Lid").transform;
@@ -95,7 +95,7 @@ public class StateTests
     }
 
     [Fact]
-    public void Job11_PuzzlesStepTargetsOnceWhenRightAndResetWrongOrder()
+    public void PuzzlesStepTargetsOnceWhenRightAndResetWrongOrder()
     {
         StatefulObject a = null, b = null, lamp = null, door = null;
         StateObserver watch = null;
@@ -128,7 +128,7 @@ public class StateTests
     }
 
     [Fact]
-    public void Job12_OldStatefulObjectStepsOnTapWithItsSounds()
+    public void OldStatefulObjectStepsOnTapWithItsSounds()
     {
         StatefulObjectOld chest = null;
         GameObject lamp = null;

@@ -17,7 +17,6 @@ public class ViewTests
 
     static Vector3 Turned(Vector3 p, float y) => Quaternion.Euler(0, y, 0) * p;
 
-    // Job 1
     [Fact]
     public void Start_LoadsSceneSetsUpViewAndRunsInits()
     {
@@ -52,7 +51,6 @@ public class ViewTests
         Assert.Equal(2, SceneManager.sceneCount);
     }
 
-    // Job 2
     [Fact]
     public void Tap_ReachesTapableHitOrItsParent()
     {
@@ -83,7 +81,6 @@ public class ViewTests
         Assert.Equal(2, tp.Taps);
     }
 
-    // Job 3
     [Fact]
     public void TurnView_SwipeTurnsQuarterAboutRoomAndWallsFollow()
     {
@@ -169,7 +166,6 @@ public class ViewTests
         Assert.InRange(room.eulerAngles.y, 90f, 91.5f);
     }
 
-    // Job 4
     [Fact]
     public void Pan_TwoFingersMoveCameraWithinPanDistance()
     {
@@ -195,7 +191,6 @@ public class ViewTests
         Near(new Vector3(1, -1, -1), f.Cam.localPosition);
     }
 
-    // Job 5
     [Fact]
     public void Zoom_PinchAndMenuChangeOrthographicSize()
     {
@@ -241,7 +236,6 @@ public class ViewTests
         Assert.Equal(2f, camera.orthographicSize);
     }
 
-    // Job 6
     [Fact]
     public void Closeup_TapFliesToViewCameraAndPinchReturns()
     {
@@ -290,7 +284,6 @@ public class ViewTests
         Near(new Vector3(-17.2f, 12.7f, -16.5f), f.Cam.position);
     }
 
-    // Job 7
     [Fact]
     public void ChangeRoom_TransitionActionMovesCameraAndSetsRoom()
     {
@@ -423,7 +416,6 @@ public class ViewTests
         Near(f.View.closeupCameraRight.transform.position, f.Cam.position);
     }
 
-    // Job 8
     [Fact]
     public void Inventory_PickUpShowsItemAndSlotClickSelects()
     {
