@@ -29,8 +29,8 @@ public class ClickFinder : MonoBehaviour {
 	ITapable GetTapable ()
 	{
 		// Depends on HasClickTouch having confirmed at least one touch.
-		Vector3 mousePos = Input.GetTouch (0).position;
-		Ray ray = Camera.main.ScreenPointToRay (mousePos);
+		Vector3 touchPosition = Input.GetTouch (0).position;
+		Ray ray = Camera.main.ScreenPointToRay (touchPosition);
 		RaycastHit hit;
 		// Falls back to the immediate parent's ITapable, no higher.
 		if (Physics.Raycast (ray, out hit))

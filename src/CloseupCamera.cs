@@ -4,7 +4,7 @@ using UnityEngine;
 public class CloseupCamera : CameraMonoBase
 {
     private Vector3 startPosition;
-    private Vector3 startRotaion;
+    private Vector3 startRotation;
     private float startOrthoSize;
     private Sequence s;
 
@@ -40,7 +40,7 @@ public class CloseupCamera : CameraMonoBase
         this.cameraTransform.SetParent(null);
 
         this.startPosition = this.cameraTransform.position;
-        this.startRotaion = this.cameraTransform.rotation.eulerAngles;
+        this.startRotation = this.cameraTransform.rotation.eulerAngles;
         this.startOrthoSize = camera.orthographicSize;
 
         var duration = this.settings.closeupZoomTime;
@@ -63,7 +63,7 @@ public class CloseupCamera : CameraMonoBase
         var duration = this.settings.closeupZoomTime;
         var s = DOTween.Sequence();
         s.Insert(0, this.cameraTransform.DOMove(this.startPosition, duration))
-            .Insert(0, this.cameraTransform.DORotate(this.startRotaion, duration))
+            .Insert(0, this.cameraTransform.DORotate(this.startRotation, duration))
             .Insert(0, camera.DOOrthoSize(this.startOrthoSize, duration));
         s.Play();
         // Flags are cleared only on completion, so IsCloseup stays true throughout the return

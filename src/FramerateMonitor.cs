@@ -17,9 +17,9 @@ public class FramerateMonitor : UserReportingMonitor
     private void Update()
     {
         float deltaTime = Time.deltaTime;
-        float num = 1f / deltaTime;
+        float framerate = 1f / deltaTime;
         // Any single frame at or above the minimum resets the accumulated slow time.
-        if (num < this.MinimumFramerate)
+        if (framerate < this.MinimumFramerate)
         {
             this.duration += deltaTime;
         }

@@ -30,10 +30,10 @@ public class InventoryDisplay : MonoBehaviour
     // Colours and borders are static and shared by every slot, so the last InventoryDisplay to
     // start sets them for all.
     InventorySlot.SetParams(onColor, offColor, onBorder, offBorder);
-    CacheSpriteArray();
+    CacheSlotArray();
   }
 
-  private void CacheSpriteArray()
+  private void CacheSlotArray()
   {
     int childCount = inventoryPanel.childCount;
     slotArray = new InventorySlot[childCount];

@@ -82,8 +82,8 @@ public class RoomNavigator : MonoBehaviour
             Debug.Log("InitC: " + initComponents.Length);
             InitComponentArray(initComponents);
             // Includes inactive children, less the components on the room root already called.
-            var allInitCompnents = room.transform.GetComponentsInChildren<IInit>(true).Except(initComponents).ToArray();
-            InitComponentArray(allInitCompnents);
+            var allInitComponents = room.transform.GetComponentsInChildren<IInit>(true).Except(initComponents).ToArray();
+            InitComponentArray(allInitComponents);
         }
 
         foreach (Room room in allRooms)
@@ -91,8 +91,8 @@ public class RoomNavigator : MonoBehaviour
             var initComponents = room.GetComponents<IInit>();
             Debug.Log("StartC: " + initComponents.Length);
             StartComponentArray(initComponents);
-            var allInitCompnents = room.transform.GetComponentsInChildren<IInit>(true).Except(initComponents).ToArray();
-            StartComponentArray(allInitCompnents);
+            var allInitComponents = room.transform.GetComponentsInChildren<IInit>(true).Except(initComponents).ToArray();
+            StartComponentArray(allInitComponents);
         }
     }
 

@@ -8,7 +8,7 @@ public class RoomRotation : MonoBehaviour
   private float lastMousePos;
   private bool isRotating;
 
-  private float rotAnge = 90;
+  private float rotAngle = 90;
 
   /// <summary>
   /// Each frame a drag rotates freely. With no drag, the room eases toward the nearest multiple of
@@ -67,14 +67,14 @@ public class RoomRotation : MonoBehaviour
     transform.Rotate(0, dir * snapSpeed * Time.deltaTime, 0);
   }
 
-  //0 - закончен, -1 - влево, 1 - вправо
+  // 0: done, -1: left, 1: right
   private int snapDir()
   {
     float y = transform.rotation.eulerAngles.y;
 
     // Example: y 100 gives mod 10 and turns -1 back toward 90. y 170 gives mod 80 and turns +1
     // toward 180.
-    float mod = y % 90;
+    float mod = y % rotAngle;
     if (mod < 1.5f)
       return 0;
 

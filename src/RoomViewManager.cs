@@ -88,8 +88,8 @@ public class RoomViewManager : MonoBehaviour
         {
             var initComponents = room.GetComponents<IInit>();
             InitComponentArray(initComponents);
-            var allInitCompnents = room.transform.GetComponentsInChildren<IInit>(true).Except(initComponents).ToArray();
-            InitComponentArray(allInitCompnents);
+            var allInitComponents = room.transform.GetComponentsInChildren<IInit>(true).Except(initComponents).ToArray();
+            InitComponentArray(allInitComponents);
         }
 
 
@@ -97,8 +97,8 @@ public class RoomViewManager : MonoBehaviour
         {
             var initComponents = room.GetComponents<IInit>();
             StartComponentArray(initComponents);
-            var allInitCompnents = room.transform.GetComponentsInChildren<IInit>(true).Except(initComponents).ToArray();
-            StartComponentArray(allInitCompnents);
+            var allInitComponents = room.transform.GetComponentsInChildren<IInit>(true).Except(initComponents).ToArray();
+            StartComponentArray(allInitComponents);
         }
     }
 
@@ -120,7 +120,7 @@ public class RoomViewManager : MonoBehaviour
 
     #region Transition
 
-    bool isTransitonEnabled()
+    bool isTransitionEnabled()
     {
         return !moveCamera.IsMoving && !rotationScheduler.IsRotating;
     }
@@ -131,7 +131,7 @@ public class RoomViewManager : MonoBehaviour
     /// </summary>
     public void Transition(Room toRoom)
     {
-        if (!isTransitonEnabled())
+        if (!isTransitionEnabled())
             return;
         
         var fromRoom = curRoom;

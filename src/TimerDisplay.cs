@@ -4,28 +4,28 @@ using UnityEngine;
 
 public class TimerDisplay : MonoBehaviour
 {
-    private int t;
+    private int seconds;
     private TextMeshProUGUI timerText;
     private WaitForSeconds waitOneSecond;
 
     // Start is called before the first frame update
     private void Start()
     {
-        this.t = 0;
+        this.seconds = 0;
         this.waitOneSecond = new WaitForSeconds(1);
         this.timerText = this.GetComponent<TextMeshProUGUI>();
         this.StartCoroutine(this.Timer());
     }
 
     /// <summary>
-    /// Counts whole seconds since Start and shows minutes:seconds, e.g. t = 75 gives "01:15";
+    /// Counts whole seconds since Start and shows minutes:seconds, e.g. 75 seconds gives "01:15";
     /// minutes keep growing past 99.
     /// </summary>
     private IEnumerator Timer()
     {
         while (true) {
-            this.t++;
-            this.timerText.text = $"{t/ 60:00}:{t% 60:00}";
+            this.seconds++;
+            this.timerText.text = $"{seconds/ 60:00}:{seconds% 60:00}";
             yield return this.waitOneSecond;
         }
     }

@@ -47,7 +47,7 @@ namespace Calsaza
         [ListDrawerSettings(OnTitleBarGUI = "OnTitleBar")]
         private List<IStateVariable> stateVariables;
 
-        private void AddTrantion()
+        private void AddStateVariable()
         {
             stateVariables.Add(new SpriteState());
         }

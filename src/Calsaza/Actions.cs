@@ -20,12 +20,12 @@ namespace Calsaza
         /// </summary>
         IList<ValueDropdownItem<string>> ValuesFunction()
         {
-             List<string> list = LocalizationManager.GetTermsList();
-             ValueDropdownList<string> vl = new ValueDropdownList<string>();
-             foreach (var l in list)
-                vl.Add(l);
+             List<string> terms = LocalizationManager.GetTermsList();
+             ValueDropdownList<string> values = new ValueDropdownList<string>();
+             foreach (var term in terms)
+                values.Add(term);
 
-            return vl;
+            return values;
         }
 
         public override void DoAction(float duration)

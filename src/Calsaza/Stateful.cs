@@ -118,7 +118,7 @@ namespace Calsaza
         /// </summary>
         public System.Tuple<State, State> Transition()
         {
-            Debug.Log($"Transiton from {currentState}");
+            Debug.Log($"Transition from {currentState}");
             TransRecord currentRecord = transDict[currentState];
             State from = currentState;
             State to = currentRecord.OnTransition.ToState;
