@@ -160,11 +160,10 @@ public class CameraRotation : ICameraMove
             isCancelRotation = false;
             queuedRotation -= 1;
             Debug.Log("Completed rotation, qLeft: " + queuedRotation);
-            var ease = queuedRotation == 0 ? Ease.Linear : Ease.Linear;
             this.orientation = TargetOrientation;
             Room.SetCurRotation(TargetOrientation);
             SetRotation(true);
-            MakeRotation(ease);
+            MakeRotation(Ease.Linear);
         } else {
             Debug.Log($"Finished rotation isCanceled: {isCancelRotation}");
             IsRotating = false;

@@ -6,7 +6,6 @@ public class CloseupCamera : CameraMonoBase
     private Vector3 startPosition;
     private Vector3 startRotation;
     private float startOrthoSize;
-    private Sequence s;
 
     private CloseupView closeupView;
     private bool isOtherCamera;

@@ -2,17 +2,11 @@ using UnityEngine;
 
 public class FramerateMonitor : UserReportingMonitor
 {
-    public float MaximumDurationInSeconds;
-    public float MinimumFramerate;
+    public float MaximumDurationInSeconds = 10f;
+    public float MinimumFramerate = 15f;
 
 
     private float duration;
-
-    public FramerateMonitor()
-    {
-        this.MaximumDurationInSeconds = 10f;
-        this.MinimumFramerate = 15f;
-    }
 
     private void Update()
     {

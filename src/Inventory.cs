@@ -104,8 +104,8 @@ public class Inventory : MonoBehaviour
 
     // Tapping the selected item again deselects it; tapping another item selects that one.
     CurrentItem = inventory[index] != CurrentItem
-      ? CurrentItem = inventory[index]
-      : CurrentItem = null;
+      ? inventory[index]
+      : null;
 
     onInventoryChange.Invoke(inventory, CurrentItem);
   }

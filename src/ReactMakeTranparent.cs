@@ -44,7 +44,6 @@ public class ReactMakeTranparent : MonoBehaviour, IReaction
             mats[i] = transpMaterial;
         }
         meshRenderer.materials = mats;
-        Color newColor = Color.blue;
        transpMaterial.DOFade(0, duration).SetEase(Ease.OutExpo);
     }
 

@@ -39,7 +39,7 @@ public class RoomNavigator : MonoBehaviour
     {
         OnTransition = new StateChangeEvent();
         if(cameraHolder != null)
-            cameraTransform = cameraHolder ?? Camera.main.transform;
+            cameraTransform = cameraHolder;
         else
             cameraTransform = Camera.main.transform;
         cameraMove = cameraTransform.GetComponentInChildren<CameraMove>();

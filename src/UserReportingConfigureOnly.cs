@@ -3,10 +3,6 @@ using UnityEngine;
 
 public class UserReportingConfigureOnly : MonoBehaviour
 {
-    public UserReportingConfigureOnly()
-    {
-    }
-
     private void Start()
     {
         // Skips configuring when a client already exists, so extra instances change nothing.
